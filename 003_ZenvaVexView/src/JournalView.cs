@@ -1,0 +1,54 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Data;
+
+using Sherpa;
+using Sherpa.View;
+using Sherpa.View.Research;
+using Sherpa.Agent.Errors;
+using Sherpa.BusinessProxy.Interface;
+
+using Welbeto.SessionTypes;
+using Welbeto.SherpaExceptions;
+using WelbetoTypes;
+
+namespace ZenvaVex.View
+{
+	public class JournalView : JournalResearchView
+	{
+		private System.ComponentModel.IContainer components;
+		public JournalView()
+		{
+			InitializeComponent();
+		}
+		public JournalView(SherpaViewProp prop, ISession iSess) : base (prop, iSess)
+		{
+			InitializeComponent();
+            DesignerViewEnabled = false;
+		}
+		protected override void Dispose( bool disposing )
+		{
+			base.Dispose(disposing);
+		}
+        public override void InitializeView(DataSet dataSet, ViewDataState dataInit)
+        {
+            base.InitializeView(dataSet, dataInit);
+        }
+        #region Component Designer generated code
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CFR21ResearchView));
+			this.SuspendLayout();
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(1284, 868);
+			this.Name = "StarResearchView";
+			this.ResumeLayout(false);
+		}
+		#endregion
+    }
+}
