@@ -1,7 +1,8 @@
+extern alias jet;
 using System;
 using System.IO;
 using System.Data;
-using System.Data.OleDb;
+using jet::System.Data.OleDb;
 using System.Collections;
 using System.Text;
 using System.Runtime.Serialization;
@@ -9,7 +10,6 @@ using Welbeto.WelbetoExceptions;
 
 using Sherpa.BSTierInterface;
 using Sherpa.DataTierInterface;
-using Welbeto.WelbetoTypes;
 using Welbeto.TPDataTier;
 
 namespace ZenvaVex.Data

@@ -6,16 +6,13 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Topos.Security;
-using Topos.Configuration;
-using Topos.DatabaseTypes;
-using Topos.SessionTypes;
-using Topos.ToposExceptions;
-using Topos.Utility;
-using Topos.TPCalcEngine;
-using Topos.TPDBConnection;
-using Topos.TPDataTier;
-using Topos.TPBSTSecurity;
+using Welbeto.Security;
+using Welbeto.DatabaseTypes;
+using Welbeto.WelbetoExceptions;
+using Welbeto.Utilities;
+using Welbeto.TPDBConnection;
+using Welbeto.TPDataTier;
+using Welbeto.TPBSTSecurity;
 using Sherpa.DataTierInterface;
 using Sherpa.BSTierInterface;
 using Sherpa.SherpaBSTier;
@@ -47,7 +44,7 @@ namespace ZenvaVex.Data
 			mRequeryEnable = true;
 			
 			mIsNewAddInViews = false;
-			mAddInViewAssem = "ToposLabSpeedStandardDemoView";
+			mAddInViewAssem = "WelbetoLabSpeedStandardDemoView";
 		}
 		
 		protected override Provider ProviderRef
@@ -130,7 +127,7 @@ namespace ZenvaVex.Data
 
 				mMaxPasswordAttempts = 5;
 			}			
-			catch (Topos.TPDataTier.DataTierException e)
+			catch (Welbeto.TPDataTier.DataTierException e)
 			{
 				throw new BSTierException("Failed getting User Data", e);
 			}
@@ -325,7 +322,7 @@ namespace ZenvaVex.Data
 		/// <summary>
 		/// Returns the logged in <see cref="User"/>.
 		/// </summary>
-		public Topos.Security.User Get21CFRUser()
+		public Welbeto.Security.User Get21CFRUser()
 		{
 			return mUser;
 		}
@@ -391,7 +388,7 @@ namespace ZenvaVex.Data
 
 		public override void TestConnection() 
 		{		
-			IGenPurpose iGenPurpose = ((ITopos) mIDemo).GetGenPurpose();
+			IGenPurpose iGenPurpose = ((IWelbeto) mIDemo).GetGenPurpose();
 
 			try 
 			{

@@ -1,9 +1,10 @@
+extern alias jet;
 using System;
 using Welbeto.TPDataTier;
 using Sherpa.DataTierInterface;
 using Sherpa.BSTierInterface;
 using System.Data;
-using System.Data.OleDb;
+using jet::System.Data.OleDb;
 
 
 namespace ZenvaVex.Data

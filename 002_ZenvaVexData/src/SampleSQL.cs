@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using Sherpa.BSTierInterface;
 using Sherpa.DataTierInterface;
 using Welbeto.WelbetoExceptions;
-using Welbeto.WelbetoTypes;
 using Welbeto.TPDataTier;
 
 

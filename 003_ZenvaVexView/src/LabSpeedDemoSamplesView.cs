@@ -5,12 +5,10 @@ using System.Data;
 using Sherpa;
 using Sherpa.View;
 using Sherpa.View.Research;
-using Sherpa.Agent.Errors;
 using Sherpa.BusinessProxy.Interface;
 
 using Welbeto.SessionTypes;
 using Welbeto.SherpaExceptions;
-using WelbetoTypes;
 
 namespace ZenvaVex.View
 {

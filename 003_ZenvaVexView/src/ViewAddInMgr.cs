@@ -7,12 +7,9 @@ using System.Windows.Forms;
 
 using Sherpa;
 using Sherpa.View;
-using Sherpa.View.Dialogs;
 using Sherpa.View.Research;
-using Sherpa.IOM.Security;
-using Sherpa.Agent.Errors;
+using Sherpa.BusinessProxy.Interface;
 
-using WelbetoTypes;
 using Welbeto.SherpaExceptions;
 
 namespace ZenvaVex.View
