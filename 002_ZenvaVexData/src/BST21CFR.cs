@@ -267,7 +267,7 @@ namespace ZenvaVex.Data
 		/// </summary>
 		public void Save21CFRData ( CFR21 cfr21, int sampleID )
 		{
-			int iUserId = -1;
+			int iUserId = mUser.UserID;
 			int newId = -1;
 
 			try
