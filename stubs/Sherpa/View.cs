@@ -1,6 +1,7 @@
 // Stand-in for the host's view bases: a view is a Form over the session's DataSet; a research
 // view shows each table in a grid beside its field list. Not the host itself.
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Runtime.Serialization;
@@ -111,6 +112,7 @@ namespace Sherpa.View.Research
 	{
 		private TabControl mTables = new TabControl();
 		private ListBox mFields = new ListBox();
+		private ArrayList mHidden = new ArrayList();
 		protected DataSet mDataSet;
 
 		public ResearchView() { }
@@ -118,6 +120,7 @@ namespace Sherpa.View.Research
 		public ResearchView(SherpaViewProp prop, ISession iSess) : base(prop, iSess)
 		{
 			mTables.Dock = DockStyle.Fill;
+			mFields.Name = "lstFields";
 			mFields.Dock = DockStyle.Right;
 			mFields.Width = 200;
 			Controls.Add(mTables);
@@ -129,6 +132,7 @@ namespace Sherpa.View.Research
 			mDataSet = dataSet;
 			mTables.TabPages.Clear();
 			mFields.Items.Clear();
+			mHidden.Clear();
 			foreach (DataTable table in dataSet.Tables)
 			{
 				TabPage page = new TabPage(table.TableName);
@@ -140,6 +144,7 @@ namespace Sherpa.View.Research
 				grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 				page.Controls.Add(grid);
 				mTables.TabPages.Add(page);
+				grid.DataBindingComplete += delegate { HideColumns(grid); };
 				grid.DataSource = table;
 				foreach (DataColumn column in table.Columns)
 					mFields.Items.Add(table.TableName + "." + column.ColumnName);
@@ -152,11 +157,20 @@ namespace Sherpa.View.Research
 			return found.Length > 0 ? (DataGridView)found[0] : null;
 		}
 
+		/// <summary>Hides the column now and whenever the grid binds its table again.</summary>
 		protected void HideColumn(string tableName, string colName)
 		{
+			mHidden.Add(tableName + "." + colName);
 			DataGridView grid = GetGrid(tableName);
-			if (grid != null && grid.Columns.Contains(colName))
-				grid.Columns[colName].Visible = false;
+			if (grid != null)
+				HideColumns(grid);
+		}
+
+		private void HideColumns(DataGridView grid)
+		{
+			foreach (DataGridViewColumn column in grid.Columns)
+				if (mHidden.Contains(grid.Name + "." + column.Name))
+					column.Visible = false;
 		}
 
 		protected void RemoveField(string tableName, string colName)
