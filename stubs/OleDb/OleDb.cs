@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace System.Data.OleDb
 {
-	public enum OleDbType { Integer = 3, Date = 7, VarChar = 200 }
+	public enum OleDbType { Date = 7 }
 
 	public class OleDbConnection
 	{
