@@ -2,7 +2,6 @@
 // MSSQLServer run each command on the SQLite file named by "Data Source=" in the connection string.
 extern alias jet;
 using System;
-using System.Collections;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;

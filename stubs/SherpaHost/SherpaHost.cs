@@ -36,7 +36,7 @@ namespace SherpaHost
 				bsTier.Connect(new DBConnection((ProviderType)Enum.Parse(typeof(ProviderType), args[1]), SourceHandler.SourceFromUser, args[2]));
 				bsTier.TestConnection();
 				bsTier.NewSetupParams();
-				if (((Form)bsTier.Setup()).ShowDialog() != DialogResult.OK)
+				if (bsTier.Setup().ShowDialog() != DialogResult.OK)
 					return 0;
 				bsTier.Acquire(AcquisitionType.Query);
 				Application.Run(new HostForm(bsTier, args[3], args.Length > 4 ? args[4] : null));
@@ -89,7 +89,7 @@ namespace SherpaHost
 
 		private void Requery()
 		{
-			if (((Form)mBSTier.Setup()).ShowDialog(this) == DialogResult.OK)
+			if (mBSTier.Setup().ShowDialog() == DialogResult.OK)
 				ShowData(mBSTier.Acquire(AcquisitionType.Requery), ViewDataState.Requery);
 		}
 

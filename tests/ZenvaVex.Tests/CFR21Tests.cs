@@ -3,12 +3,14 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Sherpa.BSTierInterface;
 using Sherpa.BusinessProxy;
 using Sherpa.View;
 using Welbeto.DatabaseTypes;
 using Welbeto.Security;
 using Welbeto.SessionTypes;
+using Welbeto.TPDBConnection;
 using Welbeto.WelbetoExceptions;
 using Xunit;
 using ZenvaVex.Data;
@@ -69,6 +71,29 @@ namespace ZenvaVex.Tests
 			BST21CFR tier = Acquire(false, out file, 5);
 			Assert.Throws<BSTierException>(() => tier.Save21CFRData(new CFR21("Released"), 5));
 			Assert.Empty(tier.DataSetRef.Tables["21CFR_Signature"].Rows);
+		}
+
+		[Fact]
+		public void ConnectionFromTheRegistryIsTakenOrRefused()
+		{
+			string file = DemoDb.Make(DemoDb.Access);
+			Registry.CurrentUser.DeleteSubKeyTree(DBRegistry.KeyName, false);
+			DBConnection dbCon = new DBConnection(ProviderType.OleDb, SourceHandler.SourceFromRegistry, null);
+			Assert.Throws<BSTierException>(() => new BST21CFR().Connect(dbCon));
+
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(DBRegistry.KeyName))
+				key.SetValue("ConnectionString", "Data Source=" + file);
+			try
+			{
+				BST21CFR tier = new BST21CFR();
+				tier.Connect(dbCon);
+				tier.TestConnection();
+				Assert.Equal("Data Source=" + file, dbCon.ConnectionString);
+			}
+			finally
+			{
+				Registry.CurrentUser.DeleteSubKeyTree(DBRegistry.KeyName, false);
+			}
 		}
 
 		[Fact]
