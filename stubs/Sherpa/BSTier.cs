@@ -5,6 +5,7 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using Sherpa.BSTierInterface;
+using Sherpa.DataTierInterface;
 using Welbeto.DatabaseTypes;
 using Welbeto.TPDataTier;
 using Welbeto.TPDBConnection;
@@ -35,6 +36,8 @@ namespace Sherpa.SherpaBSTier
 		protected AcquisitionType mAcquisitionType;
 		protected DataSet mDataSet;
 		private BSTierInfo mBSTierInfo = new BSTierInfo();
+		private ISetupParams mSetupParams;
+		private bool mRefreshNewSamples;
 
 		protected abstract Provider ProviderRef { get; }
 		public BSTierInfo BSTierInfoRef { get { return mBSTierInfo; } }
@@ -56,8 +59,14 @@ namespace Sherpa.SherpaBSTier
 		public virtual bool HasAddinConnectionHandler() { return false; }
 		public virtual ICfr21BSTier GetCfr21BSTier() { return null; }
 
-		/// <summary>The host keeps the setup params as they are; true when there are some.</summary>
-		public virtual bool RefreshSetupParams(string templateName) { return true; }
+		/// <summary>Hands the host's refresh setting to the setup params; true when there are some.</summary>
+		public virtual bool RefreshSetupParams(string templateName)
+		{
+			BrowserParam browserParam = mSetupParams as BrowserParam;
+			if (browserParam != null)
+				browserParam.IsRefreshNewSamplesState = mRefreshNewSamples;
+			return browserParam != null;
+		}
 
 		/// <summary>Relates two tables once, without constraints.</summary>
 		protected void AddRelation(DataSet dataSet, string parentTable, string parentCol, string childTable, string childCol, string name, bool createConstraints)
@@ -75,9 +84,16 @@ namespace Sherpa.SherpaBSTier
 			mBSTierInfo.OriginalStorageType = StorageType.StorageIsDatabase;
 		}
 
-		public ISetupParams NewSetupParams() { return EstablishSetupParams(); }
+		public ISetupParams NewSetupParams() { return mSetupParams = EstablishSetupParams(); }
 
-		public ISetupParams LoadSetupParams(Stream stream) { return EstablishSetupParams(stream); }
+		public ISetupParams LoadSetupParams(Stream stream) { return mSetupParams = EstablishSetupParams(stream); }
+
+		/// <summary>The host's "Refresh new samples" setting, handed on through the tier's RefreshSetupParams.</summary>
+		public bool SetRefreshNewSamples(bool refreshNewSamples, string templateName)
+		{
+			mRefreshNewSamples = refreshNewSamples;
+			return RefreshSetupParams(templateName);
+		}
 
 		public IBSTierSetup Setup() { return InvokeBSTierSetup(); }
 
