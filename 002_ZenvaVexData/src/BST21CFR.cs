@@ -79,6 +79,7 @@ namespace ZenvaVex.Data
 			
 			try {
 				BinaryFormatter formatter = new BinaryFormatter ();
+				formatter.Binder = new SetupParamsBinder ( typeof ( SampleBrowserParam ) );
 				sampleBrowserParam = ( SampleBrowserParam ) formatter.Deserialize ( stream );
 				
 				if ( sampleBrowserParam != null ) {

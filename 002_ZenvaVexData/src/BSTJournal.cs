@@ -61,7 +61,7 @@ namespace ZenvaVex.Data
     {
       try
       {
-        mISetupParams = (JournalBrowserParam)new BinaryFormatter().Deserialize(stream);
+        mISetupParams = (JournalBrowserParam)new BinaryFormatter { Binder = new SetupParamsBinder(typeof(JournalBrowserParam)) }.Deserialize(stream);
       }
       catch (Exception exc)
       {

@@ -126,6 +126,7 @@ namespace ZenvaVex.Data
       try
       {
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new SetupParamsBinder(typeof(SampleBrowserParam));
         setupData = (SampleBrowserParam)bf.Deserialize(stream);
         if (setupData != null)
           mISetupParams = setupData;

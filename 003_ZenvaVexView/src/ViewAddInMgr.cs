@@ -51,6 +51,7 @@ namespace ZenvaVex.View
         public SherpaView GetView(Stream stream, ViewInfo viewInfo, ISession iSess)
         {
             BinaryFormatter binFormatter = new BinaryFormatter();
+            binFormatter.Binder = new ViewPropBinder();
             SherpaView view = null;
             if (viewInfo.ViewTypeName.CompareTo("LabSpeedDemoSamplesView") == 0)
             {

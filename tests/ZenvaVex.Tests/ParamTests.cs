@@ -4,6 +4,8 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Sherpa.DataTierInterface;
+using Sherpa.SherpaBSTier;
+using Welbeto.WelbetoExceptions;
 using Xunit;
 using ZenvaVex.Data;
 
@@ -36,16 +38,25 @@ namespace ZenvaVex.Tests
 			}
 		}
 
-		private static T RoundTrip<T>(object saved)
+		/// <summary>Params of a type that no tier saves; notes when a stream makes one.</summary>
+		[Serializable]
+		private class OtherParams : SampleBrowserParam
+		{
+			public static bool Made;
+			public OtherParams() { }
+			protected OtherParams(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt) { Made = true; }
+		}
+
+		/// <summary>Saves the params, then reads them back as the tier reads a session.</summary>
+		private static T RoundTrip<T>(BSTier tier, object saved)
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryFormatter formatter = new BinaryFormatter();
 			if (saved is BrowserParam)
 				((BrowserParam)saved).Save(stream);
 			else
-				formatter.Serialize(stream, saved);
+				new BinaryFormatter().Serialize(stream, saved);
 			stream.Position = 0;
-			return (T)formatter.Deserialize(stream);
+			return (T)tier.LoadSetupParams(stream);
 		}
 
 		private static ArrayList List(params object[] items) { return new ArrayList(items); }
@@ -64,7 +75,7 @@ namespace ZenvaVex.Tests
 			p.RefDateTimeParams.Days = 9;
 			p.InitStartEndDates();
 
-			SampleBrowserParam r = RoundTrip<SampleBrowserParam>(p);
+			SampleBrowserParam r = RoundTrip<SampleBrowserParam>(new BSTSample(), p);
 			Assert.False(r.QCs);
 			Assert.True(r.Unknowns && r.CalStandards && r.GetElements && r.GetMethodData && r.CFR21SamplesOnly);
 			Assert.False(r.GetRepeats);
@@ -78,7 +89,7 @@ namespace ZenvaVex.Tests
 		[Fact]
 		public void SampleParamsOfVersion1KeepTheNewerDefaults()
 		{
-			SampleBrowserParam r = RoundTrip<SampleBrowserParam>(new OldParams(typeof(SampleBrowserParam),
+			SampleBrowserParam r = RoundTrip<SampleBrowserParam>(new BSTSample(), new OldParams(typeof(SampleBrowserParam),
 				"Unk", true, "CalStd", false, "QC", true, "UserNames", List("analyst"), "FolderNames", List(),
 				"InstNames", List(), "MethodNames", List("Metals")));
 			Assert.True(r.Unknowns && r.QCs && r.GetElements && r.GetRepeats);
@@ -99,7 +110,7 @@ namespace ZenvaVex.Tests
 			p.UserList.Add("supervisor");
 			p.RefDateTimeParams.Select = DateSelect.Weeks;
 
-			JournalBrowserParam r = RoundTrip<JournalBrowserParam>(p);
+			JournalBrowserParam r = RoundTrip<JournalBrowserParam>(new BSTJournal(), p);
 			Assert.False(r.InfoSeverity);
 			Assert.True(r.AlertSeverity && r.ErrorSeverity && r.DebugSeverity);
 			Assert.Equal(List("supervisor"), r.UserList);
@@ -109,12 +120,27 @@ namespace ZenvaVex.Tests
 		[Fact]
 		public void JournalParamsOfVersion1TakeTheOldDateChoice()
 		{
-			JournalBrowserParam r = RoundTrip<JournalBrowserParam>(new OldParams(typeof(JournalBrowserParam),
+			JournalBrowserParam r = RoundTrip<JournalBrowserParam>(new BSTJournal(), new OldParams(typeof(JournalBrowserParam),
 				"Info", true, "Alert", false, "Error", true, "Debug", false, "UserNames", List()));
 			Assert.True(r.InfoSeverity && r.ErrorSeverity);
 			Assert.False(r.AlertSeverity || r.DebugSeverity);
 			Assert.Equal(DateSelect.Weeks, r.RefDateTimeParams.Select);
 			Assert.Equal(3, r.RefDateTimeParams.Days);
+		}
+
+		[Theory]
+		[InlineData(typeof(BSTSample))]
+		[InlineData(typeof(BST21CFR))]
+		[InlineData(typeof(BSTJournal))]
+		public void SessionOfAnotherParamsTypeIsRefusedUnread(Type tierType)
+		{
+			MemoryStream stream = new MemoryStream();
+			new OtherParams().Save(stream);
+			stream.Position = 0;
+			OtherParams.Made = false;
+			BSTier tier = (BSTier)Activator.CreateInstance(tierType);
+			Assert.Throws<BSTierException>(() => tier.LoadSetupParams(stream));
+			Assert.False(OtherParams.Made);
 		}
 	}
 }

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Sherpa.BSTierInterface;
 using Sherpa.BusinessProxy;
 using Sherpa.View;
+using Sherpa.View.Research;
 using Welbeto.SessionTypes;
 using Welbeto.SherpaExceptions;
 using Xunit;
@@ -79,6 +81,23 @@ namespace ZenvaVex.Tests
 			SampleBrowserDlgTests.Find<RichTextBox>(view, "richTextBox1").Text = "Calibration checked";
 			SherpaView restored = Restore(manager, view, "StdDemoRichTextView");
 			Assert.Equal("Calibration checked", SampleBrowserDlgTests.Find<RichTextBox>(restored, "richTextBox1").Text.TrimEnd('\n'));
+		}
+
+		/// <summary>View properties of a type that no view of the add-in saves.</summary>
+		[Serializable]
+		private class OtherProp : ResearchProp
+		{
+			public OtherProp() { }
+			protected OtherProp(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt) { }
+		}
+
+		[Fact]
+		public void PropertiesOfAnotherTypeAreRefused()
+		{
+			MemoryStream stream = new MemoryStream();
+			new OtherProp().SaveProp(stream);
+			stream.Position = 0;
+			Assert.Throws<ViewException>(() => new ViewAddInMgr().GetView(stream, Info("LabSpeedDemoSamplesView"), null));
 		}
 
 		[Fact]
