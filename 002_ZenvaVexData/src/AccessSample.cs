@@ -91,8 +91,12 @@ namespace ZenvaVex.Data
             // The cast throws InvalidCastException if brParam is any other ISetupParams type.
             SampleBrowserParam smplBrwParam = ((SampleBrowserParam)brParam);
 
-            sb = new StringBuilder(@"SELECT Id FROM Samples S");
-            sb.Append(@" WHERE SampleID > @FromID ");
+            sb = new StringBuilder(@"SELECT S.Id FROM ((((Samples S");
+            sb.Append(" INNER JOIN Users ON S.UserId = Users.UserID) ");
+            sb.Append(" INNER JOIN Library ON S.LibraryId = Library.Id) ");
+            sb.Append(" INNER JOIN Methods ON S.MethodId = Methods.Id) ");
+            sb.Append(" INNER JOIN Instruments ON S.InstrumentId = Instruments.Id) ");
+            sb.Append(@" WHERE S.Id > @FromID ");
 
             // The array has room for 12 clauses, but at most three are filled: one each for
             // unknowns, QCs and calibration standards.
@@ -206,7 +210,7 @@ namespace ZenvaVex.Data
                 throw new DataTierException("Failed Loading Sample Data", ex);
 			}
 
-			if (countLoaded > 0 && tbl.Rows.Count > 0 && tbl.Columns.Contains("SampleID"))
+			if (countLoaded > 0 && tbl.Rows.Count > 0 && tbl.Columns.Contains("Id"))
 			{
 				return (int)tbl.Rows[0][0];
 			}
@@ -241,18 +245,19 @@ namespace ZenvaVex.Data
                 sb.Append(" S.UserId, ");
                 sb.Append(" S.SampleTypeId ");
                 // Access needs each join after the first wrapped in nested brackets, which is why
-                // the opening has four "(" for four joins.
-                sb.Append(" FROM ((((Samples S");
+                // the opening has five "(" for five joins.
+                sb.Append(" FROM (((((Samples S");
                 sb.Append(" INNER JOIN SampleTypes ON S.SampleTypeId = SampleTypes.Id) ");
                 sb.Append(" INNER JOIN Users ON S.UserId = Users.UserID) ");
                 sb.Append(" INNER JOIN Library ON S.LibraryId = Library.Id) ");
                 sb.Append(" INNER JOIN Methods ON S.MethodId = Methods.Id) ");
-                // With CFR21SamplesOnly set, only samples whose Id also appears in 21CFR_Signature
+                sb.Append(" INNER JOIN Instruments ON S.InstrumentId = Instruments.Id) ");
+                // With CFR21SamplesOnly set, only samples with a signature in 21CFR_Signature
                 // are returned.
                 if (smplBrwParam.CFR21SamplesOnly)
                 {
                     sb.Append(" WHERE S.Id > @FromID AND S.Id <= @ToID ");
-                    sb.Append(" AND S.Id in (SELECT Id FROM 21CFR_Signature) ");
+                    sb.Append(" AND S.Id in (SELECT SampleID FROM 21CFR_Signature) ");
                 }
                 else
                 {

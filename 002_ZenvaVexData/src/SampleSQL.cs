@@ -107,6 +107,7 @@ namespace ZenvaVex.Data
 			query.Append(" FROM Samples S");
 			query.Append(@" INNER JOIN _SampleTypes ON S.SampleTypeId = _SampleTypes.Id ");
 			query.Append(@" INNER JOIN Users ON S.UserId = Users.Id ");
+			query.Append(@" INNER JOIN Instruments ON S.InstrumentId = Instruments.Id ");
 			query.Append(@" INNER JOIN Library ON S.LibraryId = Library.Id ");
 			query.Append(@" INNER JOIN Methods ON S.MethodId = Methods.Id ");
 			query.Append(@" WHERE S.StorageDate >= @StartDate and S.StorageDate <= @EndDate and _SampleTypes.Label<>'FullFrame' and _SampleTypes.Label<>'TimeScan'");

@@ -88,15 +88,17 @@ namespace ZenvaVex.Tests
 			string file;
 			BSTSample tier = Connect(script, out param, out file);
 			param.IsRefreshNewSamplesState = true;
+			param.InstrumentList.Add("ICP-1");
 			tier.Acquire(AcquisitionType.Query);
 			Assert.Null(tier.Refresh().Tables["Samples"].Rows.Find(10));
 
 			DemoDb.Run(file, "INSERT INTO Samples (Id, Name, SampleTypeId, AcquireDate, StorageDate, MethodId, UserId, LibraryId, InstrumentId)"
-				+ " VALUES (10, 'New 1', 1, datetime('now'), datetime('now'), 1, 1, 1, 1)");
+				+ " VALUES (10, 'New 1', 1, datetime('now'), datetime('now'), 1, 1, 1, 1), (11, 'New 2', 1, datetime('now'), datetime('now'), 1, 1, 1, 2)");
 			DataSet ds = tier.Refresh();
 
-			Assert.Equal(9, ds.Tables["Samples"].Rows.Count);
+			Assert.Equal(6, ds.Tables["Samples"].Rows.Count);
 			Assert.Equal("New 1", ds.Tables["Samples"].Rows.Find(10)["SampleName"]);
+			Assert.Null(ds.Tables["Samples"].Rows.Find(11));
 			Assert.Contains(10, param.SampleIDs.Cast<int>());
 			Assert.All(param.SampleIDs.Cast<int>(), id => Assert.True(id > 5));
 		}
@@ -127,18 +129,36 @@ namespace ZenvaVex.Tests
 			Assert.Equal(new object[] { 1, 3 }, Column(tier.Acquire(AcquisitionType.Query).Tables["Samples"], "Id"));
 		}
 
-		[Fact]
-		public void SeveralOleDbFilterListsBindByPosition()
+		[Theory]
+		[InlineData(DemoDb.Access)]
+		[InlineData(DemoDb.Sql)]
+		public void SeveralFilterListsBindToTheirMarkers(string script)
 		{
 			SampleBrowserParam param;
 			string file;
-			BSTSample tier = Connect(DemoDb.Access, out param, out file);
+			BSTSample tier = Connect(script, out param, out file);
 			param.MethodList.Add("Water");
 			param.FolderList.Add("Research");
 			param.UserList.Add("supervisor");
 			param.UserList.Add("nobody");
 			param.InstrumentList.Add("ICP-2");
 			Assert.Equal(new object[] { 4, 5 }, Column(tier.GetBrowserData().Tables["Samples"], "Id"));
+		}
+
+		[Fact]
+		public void AccessMonitorFindsTheFirstFilteredSampleAfterAnIdAndKeepsToSignedSamples()
+		{
+			IDemo demo = ProviderDemo.GetProvider(DemoDb.Connection(DemoDb.Access, DemoDb.Make(DemoDb.Access)));
+			SampleBrowserParam param = new SampleBrowserParam();
+			param.MethodList.Add("Water");
+			param.InstrumentList.Add("ICP-2");
+			Assert.Equal(4, ((AccessMonitorSample)demo.GetMonitorSample()).GetRowCount(new DataTable(), param, 2));
+
+			SampleBrowserParam signed = new SampleBrowserParam();
+			signed.CFR21SamplesOnly = true;
+			DataTable table = new DataTable();
+			demo.GetMonitorSample().GetDataRowRange(table, signed, 0, 8);
+			Assert.Equal(new object[] { 2, 3 }, Column(table, "Id"));
 		}
 	}
 }
